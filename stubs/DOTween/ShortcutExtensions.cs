@@ -1,0 +1,47 @@
+// Stand-in for DOTween's transform shortcuts: each moves its value over the duration in game time,
+// on the player loop, and ends exactly on the end value.
+using System;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public static class ShortcutExtensions
+    {
+        public static void DOLocalMove(this Transform target, Vector3 endValue, float duration)
+        {
+            Vector3 start = target.localPosition;
+            Run(duration, t => target.localPosition = Vector3.LerpUnclamped(start, endValue, t));
+        }
+
+        public static void DOLocalRotate(this Transform target, Vector3 endValue, float duration)
+        {
+            Vector3 start = target.localEulerAngles;
+            Run(duration, t => target.localEulerAngles = Vector3.LerpUnclamped(start, endValue, t));
+        }
+
+        public static void DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            float start = target.localPosition.z;
+            Run(duration, t =>
+            {
+                Vector3 position = target.localPosition;
+                position.z = start + (endValue - start) * t;
+                if (snapping)
+                    position.z = (float)Math.Round(position.z);
+                target.localPosition = position;
+            });
+        }
+
+        private static void Run(float duration, Action<float> apply)
+        {
+            float elapsed = 0;
+            GameLoop.Updates.Add(() =>
+            {
+                elapsed += Time.deltaTime;
+                float t = duration <= 0 ? 1 : Math.Min(1, elapsed / duration);
+                apply(t);
+                return t < 1;
+            });
+        }
+    }
+}
