@@ -36,4 +36,38 @@ public class StructuralCognitionTests
             "\nEndStructuralCognition inactive", "\nEndStructuralCognition active",
             "text \"点击选择设备名称\"", "\nDZToolTipLabel active", "on: MeshRenderer", "\nDZCanvas inactive", "\nDeviceNameSelect inactive");
     }
+
+    [Fact]
+    public void StopEndsTheRoundWithoutEndStructuralCognition()
+    {
+        string output = Session.Run(FourParts,
+            "call StructuralCognitionSceneComponent.StartStructuralCognition",
+            "click DZ", "click DZDeviceSelect", "click 底座", "click BG", "click BGDeviceSelect", "click 电机",
+            "call StructuralCognitionSceneComponent.StopStructuralCognition", "wait 1",
+            "state DZDeviceLabel", "state DZCanvas", "state BGDeviceLabel", "state BGToolTipLabel", "state DeviceNameSelect", "state EndStructuralCognition",
+            "click BGDeviceSelect", "call StructuralCognitionSceneComponent.GetFullScore",
+            "call StructuralCognitionSceneComponent.StartStructuralCognition", "call StructuralCognitionSceneComponent.GetCurrentScore",
+            "click DZ", "click DZDeviceSelect", "state 底座Select");
+        Session.InOrder(output,
+            "text \"点击选择设备名称\"", "\nDZCanvas inactive", "text \"点击选择设备名称\"", "\nBGToolTipLabel active", "on: MeshRenderer",
+            "\nDeviceNameSelect inactive", "\nEndStructuralCognition inactive", "\nBGDeviceSelect takes no input now", "\n100\n",
+            "=0, ", "=0, ", "=0, ", "=0", "\n底座Select inactive");
+        Assert.DoesNotContain("=25", output);
+    }
+
+    [Fact]
+    public void RightWrongAndEmptyChoicesScore()
+    {
+        string output = Session.Run(FourParts,
+            "call StructuralCognitionSceneComponent.StartStructuralCognition",
+            "click DZ", "click DZ", "touch DZ", "click DZDeviceSelect",
+            "click 底座", "call StructuralCognitionSceneComponent.GetCurrentScore",
+            "click 泵盖", "state 底座Select", "state 泵盖Select", "call StructuralCognitionSceneComponent.GetCurrentScore",
+            "click 底座", "click DZDeviceSelect", "state 底座Select", "click 底座",
+            "state DZDeviceLabel", "state 底座Select", "call StructuralCognitionSceneComponent.GetCurrentScore");
+        Session.InOrder(output,
+            "\naudio: ButtonPress\nDZ takes no input now\nDZ takes no input now\naudio: ButtonPress\n",
+            "底座=25", "\n底座Select inactive", "\n泵盖Select active", "底座=0",
+            "\n底座Select active", "text \"点击选择设备名称\"", "\n底座Select inactive", "底座=0");
+    }
 }
