@@ -185,6 +185,6 @@ public class CommandReader
             text += " text \"" + label.text + "\"";
         if (go.GetComponent<Animator>() is Animator animator && animator.StateName != null)
             text += " anim " + animator.StateName + " at " + Format(animator.NormalizedTime) + " speed " + Format(animator.speed);
-        return text;
+        return text + " under " + (t.parent == null ? "scene" : t.parent.name);
     }
 }

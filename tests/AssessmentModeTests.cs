@@ -73,6 +73,6 @@ public class AssessmentModeTests
             Show, "press Return", Scores);
         Session.InOrder(output,
             "\nBG active pos (0.2, 0, 0.3)", "\nBGTarget inactive", "\nReturn active", "\nReturnNoSelect active",
-            "on: Image off:\naudio: ButtonPress\n0=0, 1=0,");
+            "under Return\naudio: ButtonPress\n0=0, 1=0,");
     }
 }

@@ -31,7 +31,7 @@ public class StructuralCognitionTests
             "=0, ", "=0, ", "=0, ", "=0",
             "\naudio: ButtonPress", "\nDZ active", "off: ObjectManipulator BoundsControl MeshOutline BoxCollider",
             "\nDZToolTip active", "\nDZCanvas active",
-            "\naudio: ButtonPress", "\nDeviceNameSelect active", "\nDZDeviceLabel active", "text \"底座\"", "\n底座Select active",
+            "\naudio: ButtonPress", "\nDeviceNameSelect active", "under DZDeviceNameSelectParent", "\nDZDeviceLabel active", "text \"底座\"", "\n底座Select active",
             "底座=25",
             "\nEndStructuralCognition inactive", "\nEndStructuralCognition active",
             "text \"点击选择设备名称\"", "\nDZToolTipLabel active", "on: MeshRenderer", "\nDZCanvas inactive", "\nDeviceNameSelect inactive");
