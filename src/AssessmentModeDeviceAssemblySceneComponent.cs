@@ -85,9 +85,11 @@ public class AssessmentModeDeviceAssemblySceneComponent : SceneComponent
         //默认为正确装配
         isDeviceAssemblyCorrect = true;
         // Each part gets its own named handler so that exactly that handler can be removed once
-        // the part is placed.
+        // the part is placed. Handlers left from an earlier showing are cleared first.
         foreach (var deviceAssemblyEntity in deviceEntityNameList)
         {
+            GetEntity<Interactable>(deviceAssemblyEntity.deviceEntityName).InteractableEvents[0].Receiver
+                .As<InteractableOnPressReceiver>().OnRelease.RemoveAllListeners();
             switch (deviceAssemblyEntity.deviceEntityName)
             {
                 case "DZ":

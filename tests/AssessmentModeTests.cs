@@ -70,9 +70,10 @@ public class AssessmentModeTests
         string output = Session.Run(Show, "wait 2", "press DZ", "move DZ 0 0 0", "release DZ", "press BG", "move BG 0.5 0.5 0.5",
             "focus Return", "release Return", "wait 0.3", "unfocus Return",
             "hide AssessmentModeDeviceAssembly", "state BG", "state BGTarget", "state Return", "state ReturnNoSelect",
-            Show, "press Return", Scores);
+            Show, "press Return", Scores,
+            "wait 2", "press DZ", "move DZ 0 0 0", "release DZ", "press BG", "move BG 0.2 0 0", "release BG", Scores);
         Session.InOrder(output,
             "\nBG active pos (0.2, 0, 0.3)", "\nBGTarget inactive", "\nReturn active", "\nReturnNoSelect active",
-            "under Return\naudio: ButtonPress\n0=0, 1=0,");
+            "under Return\naudio: ButtonPress\n0=0, 1=0,", "\n0=6.6666665, 1=6.6666665, 2=0");
     }
 }

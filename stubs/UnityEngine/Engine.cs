@@ -147,11 +147,10 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            // A listener removed by an earlier one in the same call is not run.
+            // Every listener registered when the call began runs, even one removed during it.
             foreach (UnityAction call in _calls.ToArray())
             {
-                if (_calls.Contains(call))
-                    call();
+                call();
             }
         }
     }
