@@ -145,7 +145,9 @@ public class CommandReader
             case "release": interactable.SetPress(false); break;
             case "click": interactable.TriggerOnClick(); break;
             case "touch":
+                // A hand press raises touch-start, then the click as the finger lifts.
                 interactable.SetPhysicalTouch(true);
+                interactable.TriggerOnClick();
                 interactable.SetPhysicalTouch(false);
                 break;
         }

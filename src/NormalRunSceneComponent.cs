@@ -20,6 +20,7 @@ public class NormalRunSceneComponent : SceneComponent
 	private Transform lxb_z_bl;
 	private Transform lxb_z_zc;
 	private Transform lxb_z_zc1;
+	private Vector3 fangbz_peij_4Position;
 	/// <summary>
 	/// Caches the motor parts once. MotorRotation reads these fields on every tick.
 	/// </summary>
@@ -33,6 +34,7 @@ public class NormalRunSceneComponent : SceneComponent
 		lxb_z_bl = GetEntity<Transform>("lxb_z_bl");
 		lxb_z_zc = GetEntity<Transform>("NormalRunDevicelxb_z_zc");
 		lxb_z_zc1 = GetEntity<Transform>("NormalRunDevicelxb_z_zc1");
+		fangbz_peij_4Position = GetEntity<EntityItem>("fangbz_peij_4").transform.localPosition;
 	}
 
 	[AddListenerEvent]
@@ -219,6 +221,8 @@ public class NormalRunSceneComponent : SceneComponent
 	/// </summary>
 	private async void OnAgainba_bshouClick()
 	{
+		GetEntity<Interactable>("ba_bshou").OnClick.RemoveListener(OnAgainba_bshouClick);
+		(GetEntity<Interactable>("ba_bshou").InteractableEvents[0].Receiver as InteractableOnTouchReceiver).OnTouchStart.RemoveListener(OnAgainba_bshouClick);
 		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
 		GetEntity<EntityItem>("ba_bshou").transform.DOLocalRotate(new Vector3(0, 0, 90), 1f);
 		GetEntity<BoxCollider>("ba_bshou").enabled = false;
@@ -241,8 +245,8 @@ public class NormalRunSceneComponent : SceneComponent
 		GetEntity<Interactable>("fangbz_peij_4").OnClick.RemoveListener(Onfangbz_peij_4Click);
 		(GetEntity<Interactable>("fangbz_peij_4").InteractableEvents[0].Receiver as InteractableOnTouchReceiver).OnTouchStart.RemoveListener(Onfangbz_peij_4Click);
 		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
-		// Moves the part on local Z to -0.0398 over half a second. OnEnd writes the same Z value
-		// back.
+		// Moves the part on local Z to -0.0398 over half a second. OnEnd puts back its starting
+		// position.
 		GetEntity<EntityItem>("fangbz_peij_4").transform.DOLocalMoveZ(-0.0398f, 0.5f, false);
 
 		GetEntity<BoxCollider>("fangbz_peij_4").enabled = false;
@@ -251,11 +255,13 @@ public class NormalRunSceneComponent : SceneComponent
 		// Matches the 0.5 second slide of fangbz_peij_4, so the scene changes only after the part
 		// has finished moving.
 		await UniTask.Delay(500);
+		if (!GetEntityState("NormalRunDevice")) return;
 		DisplayEntity(true, "fangbz_peij_2High","tx5","1-dong","tx7");
 		DisplayEntity(false, "2-jing");
 		// Waits one frame after the display changes above, so the objects just shown are active
 		// before the animation state is set.
 		await UniTask.NextFrame();
+		if (!GetEntityState("NormalRunDevice")) return;
 		AnimatorControllerManager.Instance.PlayAnim("3", AnimSpeedProgress.End);
 		
 		// The three gauge needles turn to fixed angles over one second. OnEnd returns each of them
@@ -390,8 +396,15 @@ public class NormalRunSceneComponent : SceneComponent
 		GetEntity<BoundingBox>("zhafa_pj_8").enabled = false;
 
 		DisplayEntity(false, "lixb_shuit2", "tx1", "tx3","tx5","1-dong","2-jing","fangbz_peij_2High","tx7");
-        DisplayEntity(true, "lixb_shuit", "1-dong", "1-dong");
+        DisplayEntity(true, "lixb_shuit", "1-dong", "1-dong", "guanz_peij_7");
 		   
+		// A turn or slide still running would carry its part away from the pose written below.
+		GetEntity<EntityItem>("ba_bshou 2").transform.DOKill();
+		GetEntity<EntityItem>("ba_bshou").transform.DOKill();
+		GetEntity<EntityItem>("yalb_peij_5").transform.DOKill();
+		GetEntity<EntityItem>("yalb_peij_7").transform.DOKill();
+		GetEntity<EntityItem>("yalb_peij_9").transform.DOKill();
+		GetEntity<EntityItem>("fangbz_peij_4").transform.DOKill();
 		// These restore the starting poses. ba_bshou 2 starts at 90 on X, turns to zero on its
 		// first click and back to 90 on its second. ba_bshou starts at 90 on Z.
 		GetEntity<EntityItem>("ba_bshou 2").transform.localEulerAngles = new Vector3(90f, 0f, 0f);
@@ -399,7 +412,7 @@ public class NormalRunSceneComponent : SceneComponent
 		GetEntity<EntityItem>("yalb_peij_5").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		GetEntity<EntityItem>("yalb_peij_7").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		GetEntity<EntityItem>("yalb_peij_9").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-		GetEntity<EntityItem>("fangbz_peij_4").transform.localPosition = new Vector3(-0.01500008f, 0.2708199f, -0.0398f);
+		GetEntity<EntityItem>("fangbz_peij_4").transform.localPosition = fangbz_peij_4Position;
 		GetEntity<EntityItem>("zhafa_pj_8").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 	}
 }

@@ -87,7 +87,7 @@ public static class PlaceholderScene
         }
         GetTransform("ba_bshou 2").localEulerAngles = new Vector3(90, 0, 0);
         GetTransform("ba_bshou").localEulerAngles = new Vector3(0, 0, 90);
-        GetTransform("fangbz_peij_4").localPosition = new Vector3(-0.01500008f, 0.2708199f, -0.0398f);
+        GetTransform("fangbz_peij_4").localPosition = new Vector3(-0.01500008f, 0.2708199f, 0f);
         GetTransform("lixb_shuit2").gameObject.SetActive(false);
         for (int i = 1; i <= 7; i++)
         {

@@ -627,6 +627,9 @@ public class StructuralCognitionSceneComponent : SceneComponent
         //清除每个设备监听
         foreach (var r in RandomDeviceList)
         {
+            // A part not clicked yet still glows and takes input until this clears it.
+            HideDeviceHigh(r);
+            RemoveClickListener(r);
             switch (r)
             {
                 case "DZ":
