@@ -155,80 +155,80 @@ public class StructuralCognitionSceneComponent : SceneComponent
             {
                 case "DZ":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnDZClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnDZClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnDZClick);
                     // The DeviceSelect button stays bound after the part itself is clicked, so the
                     // trainee can reopen the name list and change the answer.
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnDZCanvasClick);
                     break;
                 case "BG":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnBGClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnBGClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnBGClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnBGCanvasClick);
                     break;
                 case "ZC1":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnZC1Click);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZC1Click);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZC1Click);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnZC1CanvasClick);
                     break;
                 case "ZC2":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnZC2Click);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZC2Click);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZC2Click);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnZC2CanvasClick);
                     break;
                 case "FCH":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnFCHClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnFCHClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnFCHClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnFCHCanvasClick);
                     break;
                 case "FZ":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnFZClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnFZClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnFZClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnFZCanvasClick);
                     break;
                 case "ZCXZJ":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnZCXZJClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZCXZJClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZCXZJClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnZCXZJCanvasClick);
                     break;
                 case "FZYG":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnFZYGClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnFZYGClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnFZYGClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnFZYGCanvasClick);
                     break;
                 case "YL":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnYLClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnYLClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnYLClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnYLCanvasClick);
                     break;
                 case "DJ":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnDJClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnDJClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnDJClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnDJCanvasClick);
                     break;
                 case "BT":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnBTClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnBTClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnBTClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnBTCanvasClick);
                     break;
                 case "ZFX":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnZFXClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZFXClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZFXClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnZFXCanvasClick);
                     break;
                 case "ZCYG":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnZCYGClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZCYGClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnZCYGClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnZCYGCanvasClick);
                     break;
                 case "LZQ":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnLZQClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnLZQClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnLZQClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnLZQCanvasClick);
                     break;
 
                 case "BZ":
                     GetEntity<Interactable>(r).OnClick.AddListener(OnBZClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnBZClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.AddListener(OnBZClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.AddListener(OnBZCanvasClick);
 
                     break;
@@ -304,64 +304,64 @@ public class StructuralCognitionSceneComponent : SceneComponent
         {
             case "DZ":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnDZClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnDZClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnDZClick);
                 break;
             case "BG":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnBGClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBGClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBGClick);
                 break;
             case "ZC1":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnZC1Click);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZC1Click);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZC1Click);
                 break;
             case "ZC2":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnZC2Click);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZC2Click);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZC2Click);
                 break;
             case "FCH":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnFCHClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFCHClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFCHClick);
                 break;
             case "FZ":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnFZClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFZClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFZClick);
                 break;
             case "ZCXZJ":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnZCXZJClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZCXZJClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZCXZJClick);
                 break;
             case "FZYG":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnFZYGClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFZYGClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFZYGClick);
                 break;
             case "YL":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnYLClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnYLClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnYLClick);
                 break;
             case "DJ":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnDJClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnDJClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnDJClick);
                 break;
             case "BT":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnBTClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBTClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBTClick);
                 break;
             case "ZFX":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnZFXClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZFXClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZFXClick);
                 break;
             case "ZCYG":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnZCYGClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZCYGClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZCYGClick);
                 break;
             case "LZQ":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnLZQClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnLZQClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnLZQClick);
                 break;
 
             case "BZ":
                 GetEntity<Interactable>(deviceName).OnClick.RemoveListener(OnBZClick);
-                ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBZClick);
+                ((InteractableOnTouchReceiver)GetEntity<Interactable>(deviceName).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBZClick);
                 break;
         }
     }
@@ -636,78 +636,78 @@ public class StructuralCognitionSceneComponent : SceneComponent
                     // RemoveListener on a handler that is already gone does nothing, so parts
                     // already clicked and those not yet clicked can both pass through here.
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnDZClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnDZClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnDZClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnDZCanvasClick);
                     break;
                 case "BG":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnBGClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBGClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBGClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnBGCanvasClick);
                     break;
                 case "ZC1":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnZC1Click);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZC1Click);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZC1Click);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnZC1CanvasClick);
                     break;
                 case "ZC2":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnZC2Click);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZC2Click);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZC2Click);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnZC2CanvasClick);
                     break;
                 case "FCH":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnFCHClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFCHClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFCHClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnFCHCanvasClick);
                     break;
                 case "FZ":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnFZClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFZClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFZClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnFZCanvasClick);
                     break;
                 case "ZCXZJ":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnZCXZJClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZCXZJClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZCXZJClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnZCXZJCanvasClick);
                     break;
                 case "FZYG":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnFZYGClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFZYGClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnFZYGClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnFZYGCanvasClick);
                     break;
                 case "YL":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnYLClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnYLClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnYLClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnYLCanvasClick);
                     break;
                 case "DJ":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnDJClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnDJClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnDJClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnDJCanvasClick);
                     break;
                 case "BT":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnBTClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBTClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBTClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnBTCanvasClick);
                     break;
                 case "ZFX":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnZFXClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZFXClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZFXClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnZFXCanvasClick);
                     break;
                 case "ZCYG":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnZCYGClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZCYGClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnZCYGClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnZCYGCanvasClick);
                     break;
                 case "LZQ":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnLZQClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnLZQClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnLZQClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnLZQCanvasClick);
                     break;
 
                 case "BZ":
                     GetEntity<Interactable>(r).OnClick.RemoveListener(OnBZClick);
-                    ((InteractableOnTouchReceiver)(object)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBZClick);
+                    ((InteractableOnTouchReceiver)GetEntity<Interactable>(r).InteractableEvents[2].Receiver).OnTouchStart.RemoveListener(OnBZClick);
                     GetEntity<Interactable>(r + "DeviceSelect").OnClick.RemoveListener(OnBZCanvasClick);
                     break;
             }
