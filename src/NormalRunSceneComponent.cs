@@ -82,14 +82,14 @@ public class NormalRunSceneComponent : SceneComponent
 		GetEntity<BoxCollider>("ba_bshou").enabled = true;
 		GetEntity<MeshOutline>("ba_bshou").enabled = true;
 		GetEntity<BoundingBox>("ba_bshou").enabled = true;
-		GetEntity<Interactable>("ba_bshou").OnClick.AddListener(OnOnba_bshouClick);
-		(GetEntity<Interactable>("ba_bshou").InteractableEvents[0].Receiver as InteractableOnTouchReceiver).OnTouchStart.AddListener(OnOnba_bshouClick);
+		GetEntity<Interactable>("ba_bshou").OnClick.AddListener(Onba_bshouClick);
+		(GetEntity<Interactable>("ba_bshou").InteractableEvents[0].Receiver as InteractableOnTouchReceiver).OnTouchStart.AddListener(Onba_bshouClick);
 	}
 
-	private async void OnOnba_bshouClick()
+	private async void Onba_bshouClick()
 	{
-		GetEntity<Interactable>("ba_bshou").OnClick.RemoveListener(OnOnba_bshouClick);
-		(GetEntity<Interactable>("ba_bshou").InteractableEvents[0].Receiver as InteractableOnTouchReceiver).OnTouchStart.RemoveListener(OnOnba_bshouClick);
+		GetEntity<Interactable>("ba_bshou").OnClick.RemoveListener(Onba_bshouClick);
+		(GetEntity<Interactable>("ba_bshou").InteractableEvents[0].Receiver as InteractableOnTouchReceiver).OnTouchStart.RemoveListener(Onba_bshouClick);
 		ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonPressAudio();
 		GetEntity<EntityItem>("ba_bshou").transform.DOLocalRotate(Vector3.zero, 1f);
 		GetEntity<BoxCollider>("ba_bshou").enabled = false;

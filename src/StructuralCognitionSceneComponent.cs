@@ -385,10 +385,10 @@ public class StructuralCognitionSceneComponent : SceneComponent
         // reads them.
         selectDeviceName = deviceName;
         selectDeviceEntityName = deviceName + "DeviceLabel";
-        Transform m_formsTransform = ViewFrameComponent.Instance.GetView(typeof(DeviceNameSelect)).transform;
-        m_formsTransform.SetParent(GetEntity<EntityItem>(deviceName + "DeviceNameSelectParent").transform);
-        m_formsTransform.localPosition = Vector3.zero;
-        m_formsTransform.localEulerAngles = Vector3.zero;
+        Transform viewTransform = ViewFrameComponent.Instance.GetView(typeof(DeviceNameSelect)).transform;
+        viewTransform.SetParent(GetEntity<EntityItem>(deviceName + "DeviceNameSelectParent").transform);
+        viewTransform.localPosition = Vector3.zero;
+        viewTransform.localEulerAngles = Vector3.zero;
         //打开选择设备界面
         ShowView(typeof(DeviceNameSelect));
         // Earlier highlights are cleared, then the name already shown on the label is reselected
@@ -428,16 +428,16 @@ public class StructuralCognitionSceneComponent : SceneComponent
         {
             currentScore[DeviceNameDic[selectDeviceName]] = 0;
         }
-        int t = 0;
+        int correctCount = 0;
         //计算正确个数
         foreach (var s in currentScore)
         {
-            // Only a value above zero counts as correct, so a FullScore of 0 means t never reaches
-            // RandomCount and the round never ends.
-            if (s.Value > 0) t++;
+            // Only a value above zero counts as correct, so a FullScore of 0 means correctCount never
+            // reaches RandomCount and the round never ends.
+            if (s.Value > 0) correctCount++;
         }
         //当全部正确后
-        if ((t == RandomCount))
+        if (correctCount == RandomCount)
         {
             // The half-second wait lets the last chosen label show before the round is torn down;
             // the method is async void, so an exception after the await is not passed back to the
@@ -589,10 +589,10 @@ public class StructuralCognitionSceneComponent : SceneComponent
     //获取随机设备,生成唯一数组
     private string GetRandomDevice()
     {
-        // Random.Range with int arguments excludes the upper bound, so t is always a valid index;
+        // Random.Range with int arguments excludes the upper bound, so index is always in range;
         // an empty StructuralCognitionDeviceList makes the indexer throw.
-        int t = UnityEngine.Random.Range(0, StructuralCognitionDeviceList.Count);
-        string deviceName = StructuralCognitionDeviceList[t];
+        int index = UnityEngine.Random.Range(0, StructuralCognitionDeviceList.Count);
+        string deviceName = StructuralCognitionDeviceList[index];
         // A repeat draw recurses until an unused name turns up; if RandomCount is larger than the
         // number of distinct names in StructuralCognitionDeviceList this never ends and overflows
         // the stack.
@@ -614,7 +614,7 @@ public class StructuralCognitionSceneComponent : SceneComponent
             // The placeholder text matches what SetSelectDeviceName writes for an empty choice.
             GetEntity<TextMeshPro>(r + "DeviceLabel").text = "点击选择设备名称";
         }
-        //打卡车文本
+        //打开显示文字
         foreach (var r in RandomDeviceList)
         {
             GetEntity<MeshRenderer>(r + "ToolTipLabel").enabled = true;
