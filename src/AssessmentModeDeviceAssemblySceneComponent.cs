@@ -66,8 +66,8 @@ public class AssessmentModeDeviceAssemblySceneComponent : SceneComponent
             GetEntity<ObjectManipulator>(deviceAssemblyEntity.deviceEntityName).enabled = true;
             GetEntity<BoundsControl>(deviceAssemblyEntity.deviceEntityName).enabled = true;
             GetEntity<BoxCollider>(deviceAssemblyEntity.deviceEntityName).enabled = true;
-            // Each part jumps to (1,1,1) and then tweens to its scatterPosition over 0.5 s.
-            GetEntity<EntityItem>(deviceAssemblyEntity.deviceEntityName).transform.localPosition = new Vector3(1, 1, 1);
+            // Each part jumps to Vector3.one and then tweens to its scatterPosition over 0.5 s.
+            GetEntity<EntityItem>(deviceAssemblyEntity.deviceEntityName).transform.localPosition = Vector3.one;
             DisplayEntity(true, deviceAssemblyEntity.targetEntity);
             //关闭所有高亮实体的描边
             for (int i = 0; i < deviceAssemblyEntity.highEntityNameList.Count; i++)

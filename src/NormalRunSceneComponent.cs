@@ -396,7 +396,7 @@ public class NormalRunSceneComponent : SceneComponent
 		GetEntity<BoundingBox>("zhafa_pj_8").enabled = false;
 
 		DisplayEntity(false, "lixb_shuit2", "tx1", "tx3","tx5","1-dong","2-jing","fangbz_peij_2High","tx7");
-        DisplayEntity(true, "lixb_shuit", "1-dong", "1-dong", "guanz_peij_7");
+        DisplayEntity(true, "lixb_shuit", "1-dong", "guanz_peij_7");
 		   
 		// A turn or slide still running would carry its part away from the pose written below.
 		GetEntity<EntityItem>("ba_bshou 2").transform.DOKill();
@@ -409,10 +409,10 @@ public class NormalRunSceneComponent : SceneComponent
 		// first click and back to 90 on its second. ba_bshou starts at 90 on Z.
 		GetEntity<EntityItem>("ba_bshou 2").transform.localEulerAngles = new Vector3(90f, 0f, 0f);
 		GetEntity<EntityItem>("ba_bshou").transform.localEulerAngles = new Vector3(0f, 0f, 90f);
-		GetEntity<EntityItem>("yalb_peij_5").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-		GetEntity<EntityItem>("yalb_peij_7").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-		GetEntity<EntityItem>("yalb_peij_9").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+		GetEntity<EntityItem>("yalb_peij_5").transform.localEulerAngles = Vector3.zero;
+		GetEntity<EntityItem>("yalb_peij_7").transform.localEulerAngles = Vector3.zero;
+		GetEntity<EntityItem>("yalb_peij_9").transform.localEulerAngles = Vector3.zero;
 		GetEntity<EntityItem>("fangbz_peij_4").transform.localPosition = fangbz_peij_4Position;
-		GetEntity<EntityItem>("zhafa_pj_8").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+		GetEntity<EntityItem>("zhafa_pj_8").transform.localEulerAngles = Vector3.zero;
 	}
 }
